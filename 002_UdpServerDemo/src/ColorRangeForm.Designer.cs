@@ -47,7 +47,7 @@ namespace UdpServerDemo
            this.ucTimeView.ForeColor = System.Drawing.SystemColors.ControlText;
            this.ucTimeView.Location = new System.Drawing.Point(24, 11);
            this.ucTimeView.Margin = new System.Windows.Forms.Padding(15, 2, 15, 15);
-           this.ucTimeView.ModeLineScan = VellaNia.VisualControl.eModeLineScan.eModeInvalid;
+           this.ucTimeView.ModeLineScan = VellaNia.VisualControl.eModeLineScan.eStop;
            this.ucTimeView.Name = "ucTimeView";
            this.ucTimeView.RefreshTimer = 1000;
            this.ucTimeView.Size = new System.Drawing.Size(676, 571);

@@ -28,7 +28,7 @@ namespace UdpServerDemo
             ucTimeView.Zoom = false;
             ucTimeView.RefreshTimer = 100;    
             ucTimeView.DrawSeconds = 5;
-            ucTimeView.ModeLineScan = VisualControl.eModeLineScan.eModeInvalid;
+            ucTimeView.ModeLineScan = VisualControl.eModeLineScan.eStop;
             bgWorkerData = new System.ComponentModel.BackgroundWorker();
             bgWorkerData.WorkerReportsProgress = false;
             bgWorkerData.WorkerSupportsCancellation = false;
@@ -67,7 +67,7 @@ namespace UdpServerDemo
         }
         private void bgWorkerData_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            ucTimeView.ModeLineScan = VisualControl.eModeLineScan.eModeInvalid;
+            ucTimeView.ModeLineScan = VisualControl.eModeLineScan.eStop;
         }
         #endregion 
 
@@ -78,7 +78,7 @@ namespace UdpServerDemo
             if (bgWorkerData.IsBusy) return;
             // Accepts 0 to 255 only; other text throws here, before the mode is switched on.
             ucTimeView.ColorRange = Convert.ToByte(txtColorRange.Text);
-            ucTimeView.ModeLineScan = VisualControl.eModeLineScan.eModeOn;
+            ucTimeView.ModeLineScan = VisualControl.eModeLineScan.eWork;
             bgWorkerData.RunWorkerAsync();
         }
 
