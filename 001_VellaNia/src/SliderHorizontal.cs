@@ -237,6 +237,7 @@ namespace VellaNia
 			}
 			set
 			{
+				Maximum = value;
 				// 読み込む値が0の時に、マークを無効にする
 				if ( value == 0 ) activeMark = eActiveMarkType.none;
 				RecreateSlider();

@@ -376,8 +376,7 @@ namespace VellaNia
         {
             get
             {
-                // The getter always returns the default, not the range that was set.
-                return COLOR_RANGE_DEF;
+                return colorRange;
             }
             set
             {
@@ -995,7 +994,7 @@ namespace VellaNia
 
                     // The list indices come from the same even per-sample step that DrawBeams
                     // uses, (drawW - startValue) / Count pixels per sample.
-                    objListIdxEndZ = (int)((float)(rectZoom.Right - startValue) / ((drawW - startValue) / objList.Count));
+                    objListIdxEndZ = Math.Min((int)((float)(rectZoom.Right - startValue) / ((drawW - startValue) / objList.Count)), objList.Count - 1);
                     objListIdxStartZ = (int)((float)(rectZoom.X - startValue) / ((drawW - startValue) / objList.Count));
 
                     for (int i = 0; i < rectsDrawBeamZ.Length; i++)
