@@ -152,18 +152,18 @@ namespace VellaNia
 
             gridW = drawW / 5f;
             // Pixels the grid shifts per refresh: width per frame unit divided by refreshes per
-            // second. timer above 1000 makes 1000 / timer zero and the division yields infinity;
-            // timer 0 throws.
-            moveGrid = (float)drawW / (float)(timeFrame / factor) / (1000 / timer);
-            // With a one-second refresh and a frame of 1 to 4 units, each step would move a whole
-            // grid spacing or more, so only the remainder is moved and the labels are advanced by
-            // timeSpanBack instead.
-            if (timer == 1000 && (timeFrame / factor) >= 1 && (timeFrame / factor) < 5)
+            // second, both in floating point, so a frame of 1.5 units or a 300 ms refresh keeps
+            // its fraction.
+            moveGrid = (float)drawW / ((float)timeFrame / factor) / (1000f / timer);
+            // With a one-second refresh and a frame of 1 to under 5 units, each step would move a
+            // whole grid spacing or more, so only the remainder is moved and the labels are
+            // advanced by timeSpanBack instead.
+            if (timer == 1000 && ((float)timeFrame / factor) >= 1 && ((float)timeFrame / factor) < 5)
             {
-                // Integer division: a frame of 2 units gives 5 / 2 = 2, so the labels advance by
-                // two spacings per refresh.
-                timeSpanBack = timeSpan * (5 / (timeFrame / factor));
-                moveGrid = (float)Math.Round(((float)drawW / (float)(timeFrame / factor) / (1000 / timer) % gridW), 4);                
+                // Whole spacings only: a frame of 2 units gives 5 / 2 = 2.5, cut to 2, so the
+                // labels advance by two spacings per refresh.
+                timeSpanBack = timeSpan * (int)(5 / ((float)timeFrame / factor));
+                moveGrid = (float)Math.Round(((float)drawW / ((float)timeFrame / factor) / (1000f / timer) % gridW), 4);                
             }
 
 
@@ -267,21 +267,21 @@ namespace VellaNia
 
             if (beamCnt <= 5)
                 factor = 1;                 //                       1 Schrittweite                              5 Zeile
-            else if (beamCnt < 100)
+            else if (beamCnt <= 100)
                 factor = 5;                 // bei 100 Zeilen        5 Schrittweite                              100 Zeilen
-            else if (beamCnt < 200)
+            else if (beamCnt <= 200)
                 factor = 15;                // bei 200 Zeilen       15 Schrittweite                              200 Zeilen
-            else if (beamCnt < 300)
+            else if (beamCnt <= 300)
                 factor = 25;                // bei 300 Zeilen       25 Schrittweite                              300 Zeilen
-            else if (beamCnt < 400)
+            else if (beamCnt <= 400)
                 factor = 35;                // bei 400 Zeilen       35 Schrittweite                              400 Zeilen
             else
                 factor = 50;                ////zB.: 600 Zeilen    50 Schrittweite                              600 Zeilen
 
-            // Spacing in whole pixels used only to size the array; when the rows exceed the
-            // height, the step itself is used.
-            int result = drawH > beamCnt ? drawH / beamCnt * factor : factor;
-            int value = drawH / result + 1;
+            // The real spacing in pixels, used only to size the array, so that the lines reach
+            // the top also when the rows exceed the height.
+            float result = (float)drawH / beamCnt * factor;
+            int value = (int)(drawH / result) + 1;
 
             float lineHight = ((float)drawH / (float)beamCnt * factor);
 
