@@ -116,10 +116,15 @@ namespace VellaNia
             this.SetStyle(ControlStyles.SupportsTransparentBackColor, false);
             this.SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
 
-            backbufferContext = BufferedGraphicsManager.Current;
+            // The control owns its buffer context, so disposing it leaves the shared one alone.
+            backbufferContext = new BufferedGraphicsContext();
             initializationComplete = true;
 
             penBlack.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
+            // The colour table and the teach values start from their defaults, so analog data can
+            // be drawn before ColorRange or Teach is set.
+            SetColorRange();
+            SetTeach();
         }
 
         private void InitializeComponent()
@@ -261,7 +266,8 @@ namespace VellaNia
                         rectsDrawBeam[i].Offset(drawX, drawY);
                     }
                 }
-                bgBeams = backbufferContext.Allocate(this.CreateGraphics(), rectBeams);
+                using (Graphics targetGraphics = this.CreateGraphics())
+                    bgBeams = backbufferContext.Allocate(targetGraphics, rectBeams);
                 gDrawingBeams = bgBeams.Graphics;
                 gDrawingBeams.FillRectangle(brushWhite, rectBeams);
 
@@ -594,9 +600,9 @@ namespace VellaNia
                     if (endTrigger == DateTime.MaxValue) // first trigger start
                     {
                         // The trigger window opens on the first sample where the special beam
-                        // reads 0 or 1. SpecialBeam is 1-based, so a value of 0 indexes -1 and
-                        // throws into the catch.
-                        if (data[SpecialBeam - 1] == 0x00 || data[SpecialBeam - 1] == 0x01)
+                        // reads 0 or 1. SpecialBeam is 1-based; while it is 0 no beam is chosen
+                        // and the window stays closed.
+                        if (SpecialBeam > 0 && (data[SpecialBeam - 1] == 0x00 || data[SpecialBeam - 1] == 0x01))
                         {
                             endTrigger = dt;    // set end time
                             // Capture ends 90% of DrawSeconds after the trigger. Example: with 5
@@ -655,7 +661,7 @@ namespace VellaNia
                 {
                     if (endTrigger == DateTime.MaxValue) // first trigger start
                     {
-                        if (data[SpecialBeam - 1] == 0x00 || data[SpecialBeam - 1] == 0x01)
+                        if (SpecialBeam > 0 && (data[SpecialBeam - 1] == 0x00 || data[SpecialBeam - 1] == 0x01))
                         {
                             endTrigger = dt;    // set end time
                             endTrigger = endTrigger.AddSeconds(DrawSeconds * 0.9); // after 90% trigger
@@ -1035,9 +1041,9 @@ namespace VellaNia
                     // names are swapped compared with DrawBeams.
                     float step = drawW / secToDraw * (((objList[objListIdxStartZ].Date - startTime) / (float)TimeSpan.TicksPerSecond)) - beamHWZ;
 
-                    // The spacing is only computed when more than two samples fall between start
-                    // and end. Otherwise it stays 0 and all columns are drawn at the same x.
-                    if ((objListIdxEndZ - objListIdxStartZ - 1) > 1)
+                    // The spacing is computed when at least three samples span start to end;
+                    // with fewer it stays 0.
+                    if ((objListIdxEndZ - objListIdxStartZ - 1) > 0)
                     {
                         startValue = (drawW - beamHWZ - step) / (objListIdxEndZ - objListIdxStartZ - 1);
                     }
@@ -1060,9 +1066,12 @@ namespace VellaNia
                 Grid.CurrentTime = endTime;
 
                 // Old items are pruned after drawing, so the indices used above still point at the
-                // items that were drawn. Pruning shifts the list down, and the zoom indices are
-                // not adjusted for it.
+                // items that were drawn. Pruning shifts the list down, so the zoom indices move
+                // down by the number of items removed, to no less than the first kept item.
+                int countBefore = objList.Count;
                 RemoveObjListItem();
+                objListIdxEndZ = Math.Max(objListIdxEndZ - (countBefore - objList.Count), 0);
+                objListIdxStartZ = Math.Max(objListIdxStartZ - (countBefore - objList.Count), 0);
 
                 // Draw follow-up beams
                 if (objListIdxEndZ + 1 < objList.Count) // count of useable beams
