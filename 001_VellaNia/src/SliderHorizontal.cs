@@ -238,6 +238,9 @@ namespace VellaNia
 			set
 			{
 				Maximum = value;
+				// 新しい最大値を超える値は最大値に戻し、マークをスライダー上に保つ
+				if (rangeMax > Maximum) rangeMax = Maximum;
+				if (rangeMin > Maximum) rangeMin = Maximum;
 				// 読み込む値が0の時に、マークを無効にする
 				if ( value == 0 ) activeMark = eActiveMarkType.none;
 				RecreateSlider();
@@ -282,6 +285,11 @@ namespace VellaNia
 
 				// バッファ領域を解放
 				if( backbufferGraphics != null ) backbufferGraphics.Dispose();
+
+				// ブラシ、ペン、フォント、文字列書式を解放
+				brushOuter.Dispose(); brushShadowLight.Dispose(); brushShadowDark.Dispose(); brushMark.Dispose(); brushBlack.Dispose();
+				penShadowLight.Dispose(); penShadowDark.Dispose(); fontMark.Dispose(); strMark.Dispose();
+				if( brushInner != null ) brushInner.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -329,8 +337,12 @@ namespace VellaNia
 
 				// 描画面の再確保
 				// Graphicsをバッファリング
-				backbufferGraphics = backbufferContext.Allocate( this.CreateGraphics(), new Rectangle(0, 0, Math.Max( this.Width, 1), Math.Max( this.Height, 1)) );
+				using (Graphics targetGraphics = this.CreateGraphics())
+					backbufferGraphics = backbufferContext.Allocate( targetGraphics, new Rectangle(0, 0, Math.Max( this.Width, 1), Math.Max( this.Height, 1)) );
 				
+
+				// 前のブラシを解放する
+				if( brushInner != null ) brushInner.Dispose();
 
 				// 作成したパネルが有効な時は
 				if(this.Enabled)
@@ -621,6 +633,7 @@ namespace VellaNia
 						rangeMin ++;
 						if (rangeMin > Maximum) rangeMin = Maximum;
 						if (rangeMax < rangeMin) rangeMin = rangeMax;
+						RangeToPos();
 						OnLeftMarkPosChanging(System.EventArgs.Empty);
 					}
 					else
@@ -631,6 +644,7 @@ namespace VellaNia
 							// 左マークの値
 							rangeMin --;
 							if (rangeMin < Minimum) rangeMin = Minimum;
+							RangeToPos();
 							OnLeftMarkPosChanging(System.EventArgs.Empty);
 						}
 					}
@@ -646,6 +660,7 @@ namespace VellaNia
 							// above both Minimum and rangeMin when lowered.
 							rangeMax ++;
 							if (rangeMax > Maximum) rangeMax = Maximum;
+							RangeToPos();
 							OnRightMarkPosChanging(System.EventArgs.Empty);
 						}
 						else
@@ -655,6 +670,7 @@ namespace VellaNia
 								rangeMax --;
 								if (rangeMax < Minimum) rangeMax = Minimum;
 								if (rangeMax < rangeMin) rangeMax = rangeMin;
+								RangeToPos();
 								OnRightMarkPosChanging(System.EventArgs.Empty);
 							}
 						}

@@ -133,9 +133,11 @@ namespace VellaNia
 				if(posL>XPosMax)
 					posL=XPosMax;
 				// This keeps the lower mark at least markHalfW below the upper one. The test runs
-				// after the min/max clamp, so posL can end up past XPosMax.
+				// after the min/max clamp, so the bottom end is checked once more.
 				if (posR>posL-markHalfW)
 					posL=posR+markHalfW;
+				if(posL>XPosMax)
+					posL=XPosMax;
 				PosToRange();
 				RecreateSlider();
 			}
@@ -177,8 +179,12 @@ namespace VellaNia
 			set
 			{
 				// Setting Maximum to 0 resets activeMark, so the next redraw parks the lower mark
-				// again.
+				// again. Range values beyond the new maximum are brought back to it.
 				Maximum = value;
+				if (rangeMax > Maximum)
+					rangeMax = Maximum;
+				if (rangeMin > Maximum)
+					rangeMin = Maximum;
 				if (Maximum == 0)
 				{
 					activeMark = eActiveMarkType.none;
@@ -208,6 +214,11 @@ namespace VellaNia
 					components.Dispose();
 				if (backbufferGraphics != null)
 					backbufferGraphics.Dispose();
+				// The brushes, pens, font and string format belong to this control.
+				brushOuter.Dispose(); brushShadowLight.Dispose(); brushShadowDark.Dispose(); brushMark.Dispose(); brushBlack.Dispose();
+				penShadowLight.Dispose(); penShadowDark.Dispose(); fontMark.Dispose(); strMark.Dispose();
+				if (brushInner != null)
+					brushInner.Dispose();
 			}
 			base.Dispose(disposing);
 
@@ -245,8 +256,12 @@ namespace VellaNia
 			sliderHeight=this.Height - sliderY-30;
 			XPosMin=sliderY;
 			XPosMax=sliderHeight + sliderY;
-			backbufferGraphics = backbufferContext.Allocate(this.CreateGraphics(), new System.Drawing.Rectangle(0, 0, System.Math.Max(this.Width, 1), System.Math.Max(this.Height, 1)));
+			using (System.Drawing.Graphics targetGraphics = this.CreateGraphics())
+				backbufferGraphics = backbufferContext.Allocate(targetGraphics, new System.Drawing.Rectangle(0, 0, System.Math.Max(this.Width, 1), System.Math.Max(this.Height, 1)));
 
+			// The previous brush is released before the new one is made.
+			if (brushInner != null)
+				brushInner.Dispose();
 			if (this.Enabled)
 			{
 				brushInner =new System.Drawing.SolidBrush(colorInner);
@@ -441,6 +456,8 @@ namespace VellaNia
 					// This uses the same separation rule as the LowerMarkPos setter.
 					if (posR>posL-markHalfW)
 						posL=posR+markHalfW;
+					if(posL>XPosMax)
+						posL=XPosMax;
 					PosToRange();
 					activeMark=eActiveMarkType.left;
 					RecreateSlider();
