@@ -41,8 +41,8 @@ namespace UdpServerDemo
             public string Typ;
             public ArpItem(string ipAddress, string macAddress, string typ)
             {
-                IpAddress = macAddress;
-                MacAddress = ipAddress;
+                IpAddress = ipAddress;
+                MacAddress = macAddress;
                 Typ = typ;
             }
         }
@@ -91,6 +91,7 @@ namespace UdpServerDemo
                 }
             }
             streamReader.Close();
+            pProcess.Dispose();
             return result;
         }
 
@@ -186,6 +187,7 @@ namespace UdpServerDemo
                 // The ping is synchronous, so the form stays unresponsive until a reply or the
                 // ping timeout. The status is only written to the debug output.
                 var r = p.Send(rsIp);
+                p.Dispose();
                 Debug.WriteLine(string.Format("Ping RS: {0}", r.Status));
             }
 
@@ -201,7 +203,7 @@ namespace UdpServerDemo
             var r1 = GetARP();
             for (int i = 0; i < r1.Count; i++)
             {
-                dgvArp.Rows.Add(new Object[] { i, r1[i].IpAddress, r1[i].MacAddress });
+                dgvArp.Rows.Add(new Object[] { i, r1[i].MacAddress, r1[i].IpAddress });
             }
         }
     }
