@@ -1067,11 +1067,13 @@ namespace VellaNia
 
                 // Old items are pruned after drawing, so the indices used above still point at the
                 // items that were drawn. Pruning shifts the list down, so the zoom indices move
-                // down by the number of items removed, to no less than the first kept item.
+                // down with it; a window whose first item was pruned starts at the first kept item
+                // and keeps its length, up to the last item.
                 int countBefore = objList.Count;
                 RemoveObjListItem();
-                objListIdxEndZ = Math.Max(objListIdxEndZ - (countBefore - objList.Count), 0);
-                objListIdxStartZ = Math.Max(objListIdxStartZ - (countBefore - objList.Count), 0);
+                int removed = Math.Min(countBefore - objList.Count, objListIdxStartZ);
+                objListIdxEndZ = Math.Min(objListIdxEndZ - removed, objList.Count - 1);
+                objListIdxStartZ -= removed;
 
                 // Draw follow-up beams
                 if (objListIdxEndZ + 1 < objList.Count) // count of useable beams
