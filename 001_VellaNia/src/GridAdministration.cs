@@ -154,16 +154,17 @@ namespace VellaNia
             // Pixels the grid shifts per refresh: width per frame unit divided by refreshes per
             // second, both in floating point, so a frame of 1.5 units or a 300 ms refresh keeps
             // its fraction.
-            moveGrid = (float)drawW / ((float)timeFrame / factor) / (1000f / timer);
+            float units = (float)timeFrame / factor;
+            moveGrid = (float)drawW / units / (1000f / timer);
             // With a one-second refresh and a frame of 1 to under 5 units, each step would move a
             // whole grid spacing or more, so only the remainder is moved and the labels are
             // advanced by timeSpanBack instead.
-            if (timer == 1000 && ((float)timeFrame / factor) >= 1 && ((float)timeFrame / factor) < 5)
+            if (timer == 1000 && units >= 1 && units < 5)
             {
                 // Whole spacings only: a frame of 2 units gives 5 / 2 = 2.5, cut to 2, so the
                 // labels advance by two spacings per refresh.
-                timeSpanBack = timeSpan * (int)(5 / ((float)timeFrame / factor));
-                moveGrid = (float)Math.Round(((float)drawW / ((float)timeFrame / factor) / (1000f / timer) % gridW), 4);                
+                timeSpanBack = timeSpan * (int)(5 / units);
+                moveGrid = (float)Math.Round(((float)drawW / units / (1000f / timer) % gridW), 4);                
             }
 
 
@@ -278,12 +279,10 @@ namespace VellaNia
             else
                 factor = 50;                ////zB.: 600 Zeilen    50 Schrittweite                              600 Zeilen
 
-            // The real spacing in pixels, used only to size the array, so that the lines reach
-            // the top also when the rows exceed the height.
-            float result = (float)drawH / beamCnt * factor;
-            int value = (int)(drawH / result) + 1;
-
             float lineHight = ((float)drawH / (float)beamCnt * factor);
+            // The array is sized from the real spacing, so that the lines reach the top also when
+            // the rows exceed the height.
+            int value = (int)(drawH / lineHight) + 1;
 
             // Two points per line plus one extra line for the top border, which the last pair is
             // overwritten with.
