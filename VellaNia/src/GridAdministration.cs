@@ -63,7 +63,7 @@ namespace VellaNia
             {                
                 // Drops the millisecond part of the tick value so labels start on a whole second;
                 // e.g. 12:00:03.456 becomes 12:00:03.000.
-                timeScalaStart = value - DateTime.FromBinary(value).Millisecond * 10000;
+                timeScalaStart = value - DateTime.FromBinary(value).Millisecond * TimeSpan.TicksPerMillisecond;
             }
 
         }
@@ -90,7 +90,7 @@ namespace VellaNia
             this.timeFrame = (int)(timeFrame * 1000f);
             // Values below 100 ms truncate to 0 after rounding down to whole 100 ms, so they fall
             // back to 10; e.g. 2.35 s gives 2350, then 2300.
-            this.timeFrame = this.timeFrame / 100 * 100 == 0 ? (10) : (this.timeFrame / 100 * 100);
+            this.timeFrame = this.timeFrame / 100 * 100 == 0 ? 10 : this.timeFrame / 100 * 100;
             this.beamCount = beamCount;
             this.timer = timer;
             this.timeSpanBack = 0;
@@ -126,7 +126,7 @@ namespace VellaNia
             // Forces the next Draw to recompute the label start time and restart the scroll
             // offset.
             moveCnt = 0;
-            gridH = drawH / 10f;
+            gridH = (float)drawH / GRID_SPACING_HORIZONTAL;
 
             // A frame of exactly 1 ms or less leaves basis and factor as before, so factor may
             // still be 0 on first use and the divisions below would throw.
@@ -148,23 +148,23 @@ namespace VellaNia
 
             // Ticks between two vertical lines, one fifth of the frame (100 ns per tick); e.g.
             // 5000 ms gives 1000 * 10000 = 10,000,000 ticks.
-            timeSpan = (timeFrame / (5) * 10000L);
+            timeSpan = timeFrame / GRID_SPACING_VERTICAL * TimeSpan.TicksPerMillisecond;
 
-            gridW = drawW / 5f;
+            gridW = (float)drawW / GRID_SPACING_VERTICAL;
             // Pixels the grid shifts per refresh: width per frame unit divided by refreshes per
             // second, both in floating point, so a frame of 1.5 units or a 300 ms refresh keeps
             // its fraction.
             float units = (float)timeFrame / factor;
-            moveGrid = (float)drawW / units / (1000f / timer);
+            moveGrid = drawW / units / (1000f / timer);
             // With a one-second refresh and a frame of 1 to under 5 units, each step would move a
             // whole grid spacing or more, so only the remainder is moved and the labels are
             // advanced by timeSpanBack instead.
-            if (timer == 1000 && units >= 1 && units < 5)
+            if (timer == 1000 && units >= 1 && units < GRID_SPACING_VERTICAL)
             {
                 // Whole spacings only: a frame of 2 units gives 5 / 2 = 2.5, cut to 2, so the
                 // labels advance by two spacings per refresh.
-                timeSpanBack = timeSpan * (int)(5 / units);
-                moveGrid = (float)Math.Round(((float)drawW / units / (1000f / timer) % gridW), 4);                
+                timeSpanBack = timeSpan * (int)(GRID_SPACING_VERTICAL / units);
+                moveGrid = (float)Math.Round(drawW / units / (1000f / timer) % gridW, 4);                
             }
 
 
@@ -176,7 +176,7 @@ namespace VellaNia
             {
 
                 pointsGridVertical[n].X = drawW - (gridW * i) + drawX;
-                pointsGridVertical[n].Y = drawY + 0;
+                pointsGridVertical[n].Y = drawY;
                 pointsGridVertical[n + 1].X = drawW - (gridW * i) + drawX;
                 pointsGridVertical[n + 1].Y = drawH + drawY;
 
@@ -201,7 +201,7 @@ namespace VellaNia
                 {
                     // The first label lies one refresh interval before the current time (timer ms
                     // as ticks).
-                    start = timeScalaStart - (timer * 10000L);
+                    start = timeScalaStart - timer * TimeSpan.TicksPerMillisecond;
                     move = moveGrid;
                 }                
                 moveCnt++;
@@ -224,16 +224,16 @@ namespace VellaNia
 
                 for (int i = 0; i < pointsGridVertical.Length; i += 2)
                 {
-                    g.DrawLine(penGrid, pointsGridVertical[i].X - (float)move,
+                    g.DrawLine(penGrid, pointsGridVertical[i].X - move,
                                         pointsGridVertical[i].Y,
-                                        pointsGridVertical[i + 1].X - (float)move,
+                                        pointsGridVertical[i + 1].X - move,
                                         pointsGridVertical[i + 1].Y);
 
                     // Labels are taken from the opposite end of the point array, so the rightmost
                     // line gets the newest time; each further line is one timeSpan older. The 30
                     // px shift roughly centres the text on the line.
-                    g.DrawString((DateTime.FromBinary(start - (timeSpan * (i / 2)))).ToString("HH:mm:ss.fff"), fontScala, Brushes.Black,
-                                                                        pointsGridVertical[pointsGridVertical.Length - 1 - i].X - 30 - (float)move,
+                    g.DrawString(DateTime.FromBinary(start - timeSpan * (i / 2)).ToString("HH:mm:ss.fff"), fontScala, Brushes.Black,
+                                                                        pointsGridVertical[pointsGridVertical.Length - 1 - i].X - 30 - move,
                                                                         pointsGridVertical[pointsGridVertical.Length - 1 - i].Y + drawY);
                                                                         
                 }
@@ -267,36 +267,36 @@ namespace VellaNia
                 beamCnt = 50;
 
             if (beamCnt <= 5)
-                factor = 1;                 //                       1 Schrittweite                              5 Zeile
+                factor = BEAM_TO_5;         //                       1 Schrittweite                              5 Zeile
             else if (beamCnt <= 100)
-                factor = 5;                 // bei 100 Zeilen        5 Schrittweite                              100 Zeilen
+                factor = BEAM_TO_100;       // bei 100 Zeilen        5 Schrittweite                              100 Zeilen
             else if (beamCnt <= 200)
-                factor = 15;                // bei 200 Zeilen       15 Schrittweite                              200 Zeilen
+                factor = BEAM_TO_200;       // bei 200 Zeilen       15 Schrittweite                              200 Zeilen
             else if (beamCnt <= 300)
-                factor = 25;                // bei 300 Zeilen       25 Schrittweite                              300 Zeilen
+                factor = BEAM_TO_300;       // bei 300 Zeilen       25 Schrittweite                              300 Zeilen
             else if (beamCnt <= 400)
-                factor = 35;                // bei 400 Zeilen       35 Schrittweite                              400 Zeilen
+                factor = BEAM_TO_400;       // bei 400 Zeilen       35 Schrittweite                              400 Zeilen
             else
-                factor = 50;                ////zB.: 600 Zeilen    50 Schrittweite                              600 Zeilen
+                factor = BEAM_UP_400;       ////zB.: 600 Zeilen    50 Schrittweite                              600 Zeilen
 
-            float lineHight = ((float)drawH / (float)beamCnt * factor);
+            float lineHeight = (float)drawH / beamCnt * factor;
             // The array is sized from the real spacing, so that the lines reach the top also when
             // the rows exceed the height.
-            int value = (int)(drawH / lineHight) + 1;
+            int lineCount = (int)(drawH / lineHeight) + 1;
 
             // Two points per line plus one extra line for the top border, which the last pair is
             // overwritten with.
-            pointsGrid = new PointF[value * 2 + 2];
+            pointsGrid = new PointF[lineCount * 2 + 2];
 
             int n = 0;
             for (int i = 0; n < pointsGrid.Length; i++)
             {
                 pointsGrid[n].X = drawX;
-                // Lines are drawn from the bottom edge upward, one row step of lineHight apart;
+                // Lines are drawn from the bottom edge upward, one row step of lineHeight apart;
                 // e.g. height 400, 50 rows, step 5 gives 40 px.
-                pointsGrid[n].Y = drawH - lineHight * i + drawY;
+                pointsGrid[n].Y = drawH - lineHeight * i + drawY;
                 pointsGrid[n + 1].X = drawW + drawX;
-                pointsGrid[n + 1].Y = drawH - lineHight * i + drawY;
+                pointsGrid[n + 1].Y = drawH - lineHeight * i + drawY;
 
                 n += 2;
             }
