@@ -370,9 +370,8 @@ namespace VellaNia
             }
             set
             {
-                // The value passes through a string and back to a byte, so the result is the same
-                // byte. Setting it refills every teach slot, up to MAX_BEAM_COUNT.
-                teachValue = Convert.ToByte(value.ToString());
+                // Setting it refills every teach slot, up to MAX_BEAM_COUNT.
+                teachValue = value;
                 SetTeach();
             }
         }
@@ -386,7 +385,7 @@ namespace VellaNia
             }
             set
             {
-                colorRange = Convert.ToByte(value.ToString());
+                colorRange = value;
                 SetColorRange();
             }
         }
@@ -604,13 +603,12 @@ namespace VellaNia
                         // and the window stays closed.
                         if (SpecialBeam > 0 && (data[SpecialBeam - 1] == 0x00 || data[SpecialBeam - 1] == 0x01))
                         {
-                            endTrigger = dt;    // set end time
                             // Capture ends 90% of DrawSeconds after the trigger. Example: with 5
                             // s, samples up to 4.5 s after the trigger are kept.
-                            endTrigger = endTrigger.AddSeconds(DrawSeconds * 0.9); // after 90% trigger
+                            endTrigger = dt.AddSeconds(DrawSeconds * 0.9); // after 90% trigger
                         }
                     }
-                    // data in trigger time: miust be saved
+                    // data in trigger time: must be saved
                     if (dt <= endTrigger)
                     {
                         objListTrigger.Add(new ListItemTrigger(dt.ToBinary(), data));
@@ -663,8 +661,7 @@ namespace VellaNia
                     {
                         if (SpecialBeam > 0 && (data[SpecialBeam - 1] == 0x00 || data[SpecialBeam - 1] == 0x01))
                         {
-                            endTrigger = dt;    // set end time
-                            endTrigger = endTrigger.AddSeconds(DrawSeconds * 0.9); // after 90% trigger
+                            endTrigger = dt.AddSeconds(DrawSeconds * 0.9); // after 90% trigger
                         }
                     }
                     // data in trigger time: must be saved
@@ -927,7 +924,7 @@ namespace VellaNia
                     // The oldest kept sample is placed at its real age inside the DrawSeconds
                     // window. Example: with drawW 500, DrawSeconds 5 and the oldest sample 4 s
                     // older than the newest, it lands at x = 100.
-                    startValue = ((float)drawW / (float)DrawSeconds) * (((objList[0].Date - startTime) / (float)TimeSpan.TicksPerSecond));
+                    startValue = ((float)drawW / DrawSeconds) * (((objList[0].Date - startTime) / (float)TimeSpan.TicksPerSecond));
 
                     if (objList.Count > 1)
                     {
@@ -965,7 +962,7 @@ namespace VellaNia
             // startValue is the x offset in pixels of the oldest kept sample within the
             // DrawSeconds window, minus one beam width. It matches the left edge used by
             // DrawBeams.
-            float startValue = ((float)drawW / (float)DrawSeconds) * (((objList[0].Date - (objList[objList.Count - 1].Date - (DrawSeconds * TimeSpan.TicksPerSecond))) / (float)TimeSpan.TicksPerSecond)) - beamHW;
+            float startValue = ((float)drawW / DrawSeconds) * (((objList[0].Date - (objList[objList.Count - 1].Date - (DrawSeconds * TimeSpan.TicksPerSecond))) / (float)TimeSpan.TicksPerSecond)) - beamHW;
 
             // A selection that starts left of the first drawn sample cannot be mapped onto list
             // indices. In that case the zoom is dropped through the Zoom property instead.
@@ -980,13 +977,13 @@ namespace VellaNia
                     // The beam count comes from the selection's top and bottom rows, rounded to
                     // whole beams. Example: with beamHW 10 and Y 20 to Bottom 75, the result is 8
                     // - 2 = 6 beams.
-                    int count = (int)Math.Round((double)(rectZoom.Bottom / beamHW))
-                                - (int)Math.Round((double)(rectZoom.Y / beamHW));
+                    int count = (int)Math.Round(rectZoom.Bottom / beamHW)
+                                - (int)Math.Round(rectZoom.Y / beamHW);
 
                     // Beam rows are drawn bottom up, so row index 0 is the bottom. That is why the
                     // first zoomed beam is counted down from BeamCount using the selection's
                     // bottom edge.
-                    startBeamZ = BeamCount - (int)Math.Round((double)(rectZoom.Bottom / beamHW));
+                    startBeamZ = BeamCount - (int)Math.Round(rectZoom.Bottom / beamHW);
 
                     rectsDrawBeamZ = new RectangleF[count];
 
@@ -995,13 +992,12 @@ namespace VellaNia
                     // The selection width is turned into seconds at drawW/DrawSeconds pixels per
                     // second, rounded to 0.1 s. Example: with drawW 500, DrawSeconds 5 and a width
                     // of 150, the result is 1.5 s.
-                    secToDraw = (float)Math.Round((double)(rectZoom.Width /
-                                         ((float)drawW / (float)DrawSeconds)), 1);
+                    secToDraw = (float)Math.Round(rectZoom.Width / ((float)drawW / DrawSeconds), 1);
 
                     // The list indices come from the same even per-sample step that DrawBeams
                     // uses, (drawW - startValue) / Count pixels per sample.
-                    objListIdxEndZ = Math.Min((int)((float)(rectZoom.Right - startValue) / ((drawW - startValue) / objList.Count)), objList.Count - 1);
-                    objListIdxStartZ = (int)((float)(rectZoom.X - startValue) / ((drawW - startValue) / objList.Count));
+                    objListIdxEndZ = Math.Min((int)((rectZoom.Right - startValue) / ((drawW - startValue) / objList.Count)), objList.Count - 1);
+                    objListIdxStartZ = (int)((rectZoom.X - startValue) / ((drawW - startValue) / objList.Count));
 
                     for (int i = 0; i < rectsDrawBeamZ.Length; i++)
                     {
@@ -1034,18 +1030,18 @@ namespace VellaNia
 
                 if (endTime != startTime)
                 {
-                    float startValue = 0;
+                    float step = 0;
 
-                    // Here "step" is the running x position. It starts at the pixel offset of the
-                    // first selected sample. "startValue" is the spacing between samples: the
-                    // names are swapped compared with DrawBeams.
-                    float step = drawW / secToDraw * (((objList[objListIdxStartZ].Date - startTime) / (float)TimeSpan.TicksPerSecond)) - beamHWZ;
+                    // As in DrawBeams, "startValue" is the running x position. It starts at the
+                    // pixel offset of the first selected sample. "step" is the spacing between
+                    // samples.
+                    float startValue = drawW / secToDraw * (((objList[objListIdxStartZ].Date - startTime) / (float)TimeSpan.TicksPerSecond)) - beamHWZ;
 
                     // The spacing is computed when at least three samples span start to end;
                     // with fewer it stays 0.
                     if ((objListIdxEndZ - objListIdxStartZ - 1) > 0)
                     {
-                        startValue = (drawW - beamHWZ - step) / (objListIdxEndZ - objListIdxStartZ - 1);
+                        step = (drawW - beamHWZ - startValue) / (objListIdxEndZ - objListIdxStartZ - 1);
                     }
 
                     for (int j = objListIdxStartZ; j <= objListIdxEndZ; j++)
@@ -1055,10 +1051,10 @@ namespace VellaNia
                             for (int i = 0, k = startBeamZ; i < rectsDrawBeamZ.Length; i++, k++)
                             {
                                 gDrawingBeams.FillRectangle(objList[j].Data[k],
-                                                            rectsDrawBeamZ[i].X + step, rectsDrawBeamZ[i].Y,
+                                                            rectsDrawBeamZ[i].X + startValue, rectsDrawBeamZ[i].Y,
                                                             rectsDrawBeamZ[i].Width, rectsDrawBeamZ[i].Height);
                             }
-                            step += startValue;
+                            startValue += step;
                         }
                     }
                 }
