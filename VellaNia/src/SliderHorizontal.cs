@@ -407,16 +407,16 @@ namespace VellaNia
 				}
 				
 				// 左マーク
-				ptnMarkL[0].X = posL - (int)markHalfW;
-				ptnMarkL[1].X = posL + (int)markHalfW;
-				ptnMarkL[2].X = posL + (int)markHalfW;
+				ptnMarkL[0].X = posL - markHalfW;
+				ptnMarkL[1].X = posL + markHalfW;
+				ptnMarkL[2].X = posL + markHalfW;
 				ptnMarkL[3].X = posL;
-				ptnMarkL[4].X = posL - (int)markHalfW;
-				ptnMarkL[0].Y = sliderY - (int)markHeight / 3;
-				ptnMarkL[1].Y = sliderY - (int)markHeight / 3;
-				ptnMarkL[2].Y = sliderY + (int)2 * (markHeight / 4);
-				ptnMarkL[3].Y = sliderY + (int)2 * (markHeight / 3);
-				ptnMarkL[4].Y = sliderY + (int)2 * (markHeight / 4);
+				ptnMarkL[4].X = posL - markHalfW;
+				ptnMarkL[0].Y = sliderY - markHeight / 3;
+				ptnMarkL[1].Y = sliderY - markHeight / 3;
+				ptnMarkL[2].Y = sliderY + 2 * (markHeight / 4);
+				ptnMarkL[3].Y = sliderY + 2 * (markHeight / 3);
+				ptnMarkL[4].Y = sliderY + 2 * (markHeight / 4);
 
 				drawingGraphics.FillPolygon(brushMark, ptnMarkL);
 				drawingGraphics.DrawLine(penShadowDark,  ptnMarkL[1].X, ptnMarkL[1].Y, ptnMarkL[2].X, ptnMarkL[2].Y);
@@ -426,16 +426,16 @@ namespace VellaNia
 				drawingGraphics.DrawLine(penShadowDark,  ptnMarkL[2].X, ptnMarkL[2].Y, ptnMarkL[3].X, ptnMarkL[3].Y);
 
 				// 右マーク
-				ptnMarkR[0].X = posR - (int)markHalfW;
-				ptnMarkR[1].X = posR + (int)markHalfW;
-				ptnMarkR[2].X = posR + (int)markHalfW;
+				ptnMarkR[0].X = posR - markHalfW;
+				ptnMarkR[1].X = posR + markHalfW;
+				ptnMarkR[2].X = posR + markHalfW;
 				ptnMarkR[3].X = posR;
-				ptnMarkR[4].X = posR - (int)markHalfW;
-				ptnMarkR[0].Y = sliderY - (int)markHeight / 3;
-				ptnMarkR[1].Y = sliderY - (int)markHeight / 3;
-				ptnMarkR[2].Y = sliderY + (int)2 * (markHeight / 4);
-				ptnMarkR[3].Y = sliderY + (int)2 * (markHeight / 3);
-				ptnMarkR[4].Y = sliderY + (int)2 * (markHeight / 4);
+				ptnMarkR[4].X = posR - markHalfW;
+				ptnMarkR[0].Y = sliderY - markHeight / 3;
+				ptnMarkR[1].Y = sliderY - markHeight / 3;
+				ptnMarkR[2].Y = sliderY + 2 * (markHeight / 4);
+				ptnMarkR[3].Y = sliderY + 2 * (markHeight / 3);
+				ptnMarkR[4].Y = sliderY + 2 * (markHeight / 4);
 
 				drawingGraphics.FillPolygon(brushMark, ptnMarkR);
 				drawingGraphics.DrawLine(penShadowDark,  ptnMarkR[1].X, ptnMarkR[1].Y, ptnMarkR[2].X, ptnMarkR[2].Y);
@@ -448,16 +448,16 @@ namespace VellaNia
 				// 左右マークの範囲を表示
 				if ( ptnMarkL[0] == ptnMarkR[0] || Maximum == 0)
 				{
-					drawingGraphics.DrawString("0",					fontMark, brushBlack, (float)posL,	(float)(sliderY+sliderHeight+10+tickHeight), strMark);
-					drawingGraphics.DrawString("0",					fontMark, brushBlack, (float)posR,	(float)(sliderY+sliderHeight+10+tickHeight), strMark);
+					drawingGraphics.DrawString("0",					fontMark, brushBlack, posL,	sliderY+sliderHeight+10+tickHeight, strMark);
+					drawingGraphics.DrawString("0",					fontMark, brushBlack, posR,	sliderY+sliderHeight+10+tickHeight, strMark);
 				}
 				else
 				{
 					// The shown start value is raised by 1 only when rangeMin is 0 or less, so the
 					// left label reads 1 at the left end. The end value is raised by 1 whenever
 					// rangeMax is below Maximum.
-					drawingGraphics.DrawString((rangeMin+ (rangeMin>0? 0:1) ).ToString(),	fontMark, brushBlack, (float)posL,	(float)(sliderY+sliderHeight+10+tickHeight), strMark);
-					drawingGraphics.DrawString((rangeMax+ (rangeMax<Maximum?1:0) ).ToString(),fontMark, brushBlack, (float)posR,	(float)(sliderY+sliderHeight+10+tickHeight), strMark);
+					drawingGraphics.DrawString((rangeMin+ (rangeMin>0? 0:1) ).ToString(),	fontMark, brushBlack, posL,	sliderY+sliderHeight+10+tickHeight, strMark);
+					drawingGraphics.DrawString((rangeMax+ (rangeMax<Maximum?1:0) ).ToString(),fontMark, brushBlack, posR,	sliderY+sliderHeight+10+tickHeight, strMark);
 				}
 
 				// 左右マークの間の色を変える
@@ -503,15 +503,15 @@ namespace VellaNia
 				if ( e.Button == MouseButtons.Left)
 				{
 					// クリックしたマークの種類を確認する
-					Rectangle  bx1 = new Rectangle (Math.Min(ptnMarkL[0].X ,ptnMarkL[1].X), 
+					Rectangle  recL = new Rectangle (Math.Min(ptnMarkL[0].X ,ptnMarkL[1].X), 
 						Math.Min(ptnMarkL[0].Y, ptnMarkL[3].Y), Math.Abs(ptnMarkL[2].X-ptnMarkL[0].X), 
 						Math.Max(Math.Abs(ptnMarkL[0].Y - ptnMarkL[3].Y),Math.Abs(ptnMarkL[0].Y-ptnMarkL[1].Y)) );
-					Rectangle  bx2 = new Rectangle (Math.Min(ptnMarkR[0].X,ptnMarkR[2].X), 
+					Rectangle  recR = new Rectangle (Math.Min(ptnMarkR[0].X,ptnMarkR[2].X), 
 						Math.Min(ptnMarkR[0].Y,ptnMarkR[1].Y), Math.Abs(ptnMarkR[0].X-ptnMarkR[2].X), 
 						Math.Max(Math.Abs(ptnMarkR[2].Y-ptnMarkR[0].Y),Math.Abs(ptnMarkR[1].Y-ptnMarkR[0].Y)));
 
 					// 左スライダマークがクリックしたら
-					if (bx1.Contains(e.X,e.Y))
+					if (recL.Contains(e.X,e.Y))
 					{
 
 						this.Capture = true;	// 他のプロセスにカーソルの制御権を譲らない
@@ -524,7 +524,7 @@ namespace VellaNia
 					}
 					
 					// 右スライダマークがクリックしたら
-					if (bx2.Contains(e.X, e.Y))
+					if (recR.Contains(e.X, e.Y))
 					{
 						this.Capture = true;	// 他のプロセスにカーソルの制御権を譲らない
 						bMoveMarkR = true;
@@ -547,15 +547,15 @@ namespace VellaNia
 			if (this.Enabled)
 			{
 				//マークの範囲を決める
-				Rectangle  bx1 = new Rectangle (Math.Min(ptnMarkL[0].X ,ptnMarkL[1].X), 
+				Rectangle  recL = new Rectangle (Math.Min(ptnMarkL[0].X ,ptnMarkL[1].X), 
 					Math.Min(ptnMarkL[0].Y, ptnMarkL[3].Y), Math.Abs(ptnMarkL[2].X-ptnMarkL[0].X), 
 					Math.Max(Math.Abs(ptnMarkL[0].Y - ptnMarkL[3].Y),Math.Abs(ptnMarkL[0].Y-ptnMarkL[1].Y)) );
-				Rectangle  bx2 = new Rectangle (Math.Min(ptnMarkR[0].X,ptnMarkR[2].X), 
+				Rectangle  recR = new Rectangle (Math.Min(ptnMarkR[0].X,ptnMarkR[2].X), 
 					Math.Min(ptnMarkR[0].Y,ptnMarkR[1].Y), Math.Abs(ptnMarkR[0].X-ptnMarkR[2].X), 
 					Math.Max(Math.Abs(ptnMarkR[2].Y-ptnMarkR[0].Y),Math.Abs(ptnMarkR[1].Y-ptnMarkR[0].Y)));
 
 				// マウスカーソルのタイプ設定
-				if (bx1.Contains(e.X,e.Y) || bx2.Contains(e.X, e.Y))
+				if (recL.Contains(e.X,e.Y) || recR.Contains(e.X, e.Y))
 				{
 					this.Cursor = Cursors.SizeWE;
 				}
@@ -700,8 +700,8 @@ namespace VellaNia
 		private void RangeToPos()
 		{
 			int xMax = this.Width - sliderX*2;
-			posL = XPosMin + (int) Math.Round((xMax) * (rangeMin - Minimum) / (Maximum - Minimum));
-			posR = XPosMin + (int) Math.Round((xMax) * (rangeMax - Minimum) / (Maximum - Minimum));
+			posL = XPosMin + (int) Math.Round(xMax * (rangeMin - Minimum) / (Maximum - Minimum));
+			posR = XPosMin + (int) Math.Round(xMax * (rangeMax - Minimum) / (Maximum - Minimum));
 		}
 
 
@@ -711,8 +711,8 @@ namespace VellaNia
 		private void PosToRange()
 		{
 			int xMax = this.Width - sliderX*2;
-			rangeMin = Minimum + (int) Math.Round((double)((Maximum - Minimum) * (posL - XPosMin)) / xMax);
-			rangeMax = Minimum + (int) Math.Round((double)((Maximum - Minimum) * (posR - XPosMin)) / xMax);
+			rangeMin = Minimum + (int) Math.Round((Maximum - Minimum) * (posL - XPosMin) / xMax);
+			rangeMax = Minimum + (int) Math.Round((Maximum - Minimum) * (posR - XPosMin) / xMax);
 		}
 
 

@@ -31,8 +31,8 @@ namespace VellaNia
 		private int numAxisDivision = 10;
 		private int posL = 0;
 		private int posR = 0;
-		private int XPosMin = 0;
-		private int XPosMax = 0;
+		private int YPosMin = 0;
+		private int YPosMax = 0;
 		private System.Drawing.Point[] ptnMarkL=new System.Drawing.Point[5];
 		private System.Drawing.Point[] ptnMarkR=new System.Drawing.Point[5];
 		private bool  bMoveMarkL=false;
@@ -118,8 +118,8 @@ namespace VellaNia
 			{
 				RangeToPos();
 				// The getter first recomputes posL from the stored range. It then returns the
-				// position relative to the top offset of 10, which equals the initial sliderY.
-				return posL - 10;
+				// position relative to the top of the track.
+				return posL - sliderY;
 			}
 			set
 			{
@@ -128,16 +128,16 @@ namespace VellaNia
 					activeMark=eActiveMarkType.left;
 				}
 				posL=value;
-				if (posL<XPosMin)
-					posL=XPosMin;
-				if(posL>XPosMax)
-					posL=XPosMax;
+				if (posL<YPosMin)
+					posL=YPosMin;
+				if(posL>YPosMax)
+					posL=YPosMax;
 				// This keeps the lower mark at least markHalfW below the upper one. The test runs
 				// after the min/max clamp, so the bottom end is checked once more.
 				if (posR>posL-markHalfW)
 					posL=posR+markHalfW;
-				if(posL>XPosMax)
-					posL=XPosMax;
+				if(posL>YPosMax)
+					posL=YPosMax;
 				PosToRange();
 				RecreateSlider();
 			}
@@ -149,7 +149,7 @@ namespace VellaNia
 			{
 				RangeToPos();
 				// This is the same as LowerMarkPos, but for posR.
-				return posR - 10;
+				return posR - sliderY;
 			}
 			set
 			{
@@ -158,10 +158,10 @@ namespace VellaNia
 					activeMark=eActiveMarkType.right;
 				}
 				posR=value;
-				if(posR>XPosMax)
-					posR=XPosMax;
-				if (posR<XPosMin)
-					posR=XPosMin;
+				if(posR>YPosMax)
+					posR=YPosMax;
+				if (posR<YPosMin)
+					posR=YPosMin;
 				// This mirrors the lower-mark rule, keeping the upper mark at least markHalfW
 				// above the lower one.
 				if (posL<posR+markHalfW)
@@ -254,8 +254,8 @@ namespace VellaNia
 			sliderX=(this.Width-sliderWidth)/2-18;
 			// The 30 px margin at the bottom leaves space for the lowest label.
 			sliderHeight=this.Height - sliderY-30;
-			XPosMin=sliderY;
-			XPosMax=sliderHeight + sliderY;
+			YPosMin=sliderY;
+			YPosMax=sliderHeight + sliderY;
 			using (System.Drawing.Graphics targetGraphics = this.CreateGraphics())
 				backbufferGraphics = backbufferContext.Allocate(targetGraphics, new System.Drawing.Rectangle(0, 0, System.Math.Max(this.Width, 1), System.Math.Max(this.Height, 1)));
 
@@ -283,7 +283,7 @@ namespace VellaNia
 			drawingGraphics.FillRectangle	(brushShadowLight,sliderX+sliderWidth-sizeShadow,sliderY+1,sizeShadow,sliderHeight-1);
 
 			// draw tick
-			dtick=(double)(XPosMax-XPosMin)/numAxisDivision;
+			dtick=(double)(YPosMax-YPosMin)/numAxisDivision;
 			// The loop draws numAxisDivision+1 ticks, so both ends of the track get one. For a 110
 			// px track with 10 divisions, the step is 11 px.
 			for (i = 0; i < numAxisDivision+1; i++)
@@ -293,20 +293,20 @@ namespace VellaNia
 			}
 
 			// check mark pos
-			if (posR<XPosMin)
-				posR=XPosMin;
-			if (posR>XPosMax)
-				posR=XPosMax;
-			if (posL>XPosMax)
-				posL=XPosMax;
-			if (posL<XPosMin)
-				posL=XPosMin;
+			if (posR<YPosMin)
+				posR=YPosMin;
+			if (posR>YPosMax)
+				posR=YPosMax;
+			if (posL>YPosMax)
+				posL=YPosMax;
+			if (posL<YPosMin)
+				posL=YPosMin;
 			// Until a mark has been touched, the lower mark is parked at the bottom and rangeMax
 			// is set to Maximum. After that, the positions are rebuilt from the stored range
 			// values, so a resize keeps the values and not the pixels.
 			if (activeMark==eActiveMarkType.none)
 			{
-                posL = XPosMax;
+                posL = YPosMax;
                 rangeMax = Maximum;
 			}
 			else
@@ -449,15 +449,15 @@ namespace VellaNia
 				if (bMoveMarkL)
 				{
 					posL=e.Y;
-					if(posL>XPosMax)
-						posL=XPosMax;
-					if (posL<XPosMin)
-						posL=XPosMin;
+					if(posL>YPosMax)
+						posL=YPosMax;
+					if (posL<YPosMin)
+						posL=YPosMin;
 					// This uses the same separation rule as the LowerMarkPos setter.
 					if (posR>posL-markHalfW)
 						posL=posR+markHalfW;
-					if(posL>XPosMax)
-						posL=XPosMax;
+					if(posL>YPosMax)
+						posL=YPosMax;
 					PosToRange();
 					activeMark=eActiveMarkType.left;
 					RecreateSlider();
@@ -468,10 +468,10 @@ namespace VellaNia
 					if (bMoveMarkR)
 					{
 						posR=e.Y;
-						if (posR<XPosMin)
-							posR=XPosMin;
-						if(posR>XPosMax)
-							posR=XPosMax;
+						if (posR<YPosMin)
+							posR=YPosMin;
+						if(posR>YPosMax)
+							posR=YPosMax;
 						// This uses the same separation rule as the UpperMarkPos setter.
 						if (posL<posR+markHalfW)
 							posR=posL-markHalfW;
@@ -564,20 +564,20 @@ namespace VellaNia
 		{
 			// This span must match sliderHeight as computed in RecreateSlider, or the marks and
 			// the ticks drift apart.
-			int ptemp = this.Height - sliderY-30;
+			int trackHeight = this.Height - sliderY-30;
 			// posR tracks rangeMin and posL tracks rangeMax, so the upper mark is the one nearer
 			// the top. The ratio has no guard, so Maximum equal to Minimum divides by zero.
-			posR = XPosMin + (int)Math.Round((double)(ptemp) * (rangeMin - Minimum) / (Maximum - Minimum));
-			posL = XPosMin + (int)Math.Round((double)(ptemp) * (rangeMax - Minimum) / (Maximum - Minimum));
+			posR = YPosMin + (int)Math.Round(trackHeight * (rangeMin - Minimum) / (Maximum - Minimum));
+			posL = YPosMin + (int)Math.Round(trackHeight * (rangeMax - Minimum) / (Maximum - Minimum));
 		}
 
 		private void PosToRange()
 		{
-			int ptemp = this.Height - sliderY-30;
+			int trackHeight = this.Height - sliderY-30;
 			// This is the inverse of RangeToPos, and it rounds to whole steps. With a 110 px
-			// track, Maximum 100 and a mark 55 px below XPosMin, the value comes out as 50.
-			rangeMin = Minimum + (int)Math.Round((Maximum - Minimum) * (double)(posR - XPosMin) / (ptemp));
-			rangeMax = Minimum + (int)Math.Round((Maximum - Minimum) * (double)(posL - XPosMin) / (ptemp));
+			// track, Maximum 100 and a mark 55 px below YPosMin, the value comes out as 50.
+			rangeMin = Minimum + (int)Math.Round((Maximum - Minimum) * (posR - YPosMin) / trackHeight);
+			rangeMax = Minimum + (int)Math.Round((Maximum - Minimum) * (posL - YPosMin) / trackHeight);
 		}
 		public virtual void OnLowerMarkPosChanging(System.EventArgs e)
 		{
