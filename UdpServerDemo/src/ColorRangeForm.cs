@@ -48,7 +48,7 @@ namespace UdpServerDemo
             {
                 // With 256 beams the ramp runs 0 to 255 and fits a byte exactly; beyond that the
                 // cast wraps, so beam 256 gets 0.
-                data[i] = (byte)(i);
+                data[i] = (byte)i;
             }
 
             //Add a "peak" value for "synchronize eye"            

@@ -63,16 +63,16 @@ namespace UdpServerDemo
             Debug.WriteLine("");
             Debug.WriteLine("");
             Debug.WriteLine("ARP:");
-            Process pProcess = new Process();
-            pProcess.StartInfo.FileName = "arp.exe";
-            pProcess.StartInfo.CreateNoWindow = true;
-            pProcess.StartInfo.Arguments = "-a";
-            pProcess.StartInfo.RedirectStandardOutput = true;
-            pProcess.StartInfo.UseShellExecute = false;
-            pProcess.StartInfo.RedirectStandardError = true;
-            pProcess.Start();
-            StreamReader streamReader = new StreamReader(pProcess.StandardOutput.BaseStream, pProcess.StandardOutput.CurrentEncoding);
-            string strLine = "";
+            Process process = new Process();
+            process.StartInfo.FileName = "arp.exe";
+            process.StartInfo.CreateNoWindow = true;
+            process.StartInfo.Arguments = "-a";
+            process.StartInfo.RedirectStandardOutput = true;
+            process.StartInfo.UseShellExecute = false;
+            process.StartInfo.RedirectStandardError = true;
+            process.Start();
+            StreamReader streamReader = new StreamReader(process.StandardOutput.BaseStream, process.StandardOutput.CurrentEncoding);
+            string strLine;
             while ((strLine = streamReader.ReadLine()) != null)
             {
                 Debug.WriteLine(strLine);
@@ -91,7 +91,7 @@ namespace UdpServerDemo
                 }
             }
             streamReader.Close();
-            pProcess.Dispose();
+            process.Dispose();
             return result;
         }
 
@@ -153,8 +153,8 @@ namespace UdpServerDemo
                     {
                         if (unicast.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
                         {
-                            item.IpAddress = string.Format("{0}", unicast.Address);
-                            Debug.Write(string.Format("{0}", unicast.Address));
+                            item.IpAddress = unicast.Address.ToString();
+                            Debug.Write(unicast.Address.ToString());
                         }
                     }
                     Debug.WriteLine("");
@@ -183,27 +183,27 @@ namespace UdpServerDemo
             // filled.
             if (IPAddress.TryParse(Properties.Settings.Default.rsIpAddress, out rsIp))
             {
-                var p = new Ping();
+                var ping = new Ping();
                 // The ping is synchronous, so the form stays unresponsive until a reply or the
                 // ping timeout. The status is only written to the debug output.
-                var r = p.Send(rsIp);
-                p.Dispose();
-                Debug.WriteLine(string.Format("Ping RS: {0}", r.Status));
+                var reply = ping.Send(rsIp);
+                ping.Dispose();
+                Debug.WriteLine(string.Format("Ping RS: {0}", reply.Status));
             }
 
             dgvIPv4NetworkInterfaces.Rows.Clear();
-            var l = GetIPv4NetworkInterfaces();
-            for (int i = 0; i < l.Count; i++)
+            var interfaces = GetIPv4NetworkInterfaces();
+            for (int i = 0; i < interfaces.Count; i++)
             {
                 // The No column shows the zero-based list position.
-                dgvIPv4NetworkInterfaces.Rows.Add(new Object[] { i, l[i].Name, l[i].IpAddress });
+                dgvIPv4NetworkInterfaces.Rows.Add(new Object[] { i, interfaces[i].Name, interfaces[i].IpAddress });
             }
 
             dgvArp.Rows.Clear();
-            var r1 = GetARP();
-            for (int i = 0; i < r1.Count; i++)
+            var arpItems = GetARP();
+            for (int i = 0; i < arpItems.Count; i++)
             {
-                dgvArp.Rows.Add(new Object[] { i, r1[i].MacAddress, r1[i].IpAddress });
+                dgvArp.Rows.Add(new Object[] { i, arpItems[i].MacAddress, arpItems[i].IpAddress });
             }
         }
     }

@@ -101,12 +101,12 @@ namespace UdpServerDemo
 			if (!e.Cancelled)
 			{
 				// Result throws on a cancelled run, so it is read only when not cancelled.
-				TBgWorkerState tTBgWorkerState = (TBgWorkerState) e.Result;
-				if (tTBgWorkerState == TBgWorkerState.eBgWorkerStateTimeout)
+				TBgWorkerState bgWorkerState = (TBgWorkerState) e.Result;
+				if (bgWorkerState == TBgWorkerState.eBgWorkerStateTimeout)
 				{
 					MessageBox.Show("Timeout executing teach command!", "Error");
 				}
-				else if (tTBgWorkerState == TBgWorkerState.eBgWorkerStateDone)
+				else if (bgWorkerState == TBgWorkerState.eBgWorkerStateDone)
 				{
 					try
 					{
