@@ -24,7 +24,7 @@ namespace UdpServerDemo
             // Overrides the designer values (BeamCount 0, Zoom true, RefreshTimer 1000); DoWork
             // sizes its frame from BeamCount.
             ucTimeView.BeamCount = 256;
-            ucTimeView.ColorRange = 32;
+            ucTimeView.ColorRange = VisualControl.COLOR_RANGE_DEF;
             ucTimeView.Zoom = false;
             ucTimeView.RefreshTimer = 100;    
             ucTimeView.DrawSeconds = 5;
