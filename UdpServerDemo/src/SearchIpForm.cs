@@ -154,7 +154,7 @@ namespace UdpServerDemo
                         if (unicast.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
                         {
                             item.IpAddress = unicast.Address.ToString();
-                            Debug.Write(unicast.Address.ToString());
+                            Debug.Write(item.IpAddress);
                         }
                     }
                     Debug.WriteLine("");

@@ -164,7 +164,7 @@ namespace VellaNia
                 // Whole spacings only: a frame of 2 units gives 5 / 2 = 2.5, cut to 2, so the
                 // labels advance by two spacings per refresh.
                 timeSpanBack = timeSpan * (int)(GRID_SPACING_VERTICAL / units);
-                moveGrid = (float)Math.Round(drawW / units / (1000f / timer) % gridW, 4);                
+                moveGrid = (float)Math.Round(moveGrid % gridW, 4);                
             }
 
 
